@@ -3,8 +3,7 @@ using SeleniumExtension.Grid.Implementation;
 using Ninject.Modules;
 using OpenQA.Selenium.Support.PageObjects;
 using SeleniumExtension.Support.PageObjects.PageFactory;
-using SeleniumExtension.Support.UI;
-using SeleniumExtension.Support.UI.Implementation;
+using SeleniumExtension.Support.Utils;
 
 namespace SeleniumExtension
 {

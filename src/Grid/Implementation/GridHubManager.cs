@@ -1,0 +1,6 @@
+namespace SeleniumExtension.Grid.Implementation
+{
+    public class GridHubManager : IGridHubManager
+    {
+    }
+}
