@@ -150,9 +150,10 @@ namespace SeleniumExtension.Support.Extensions
             for (int i = 0; i < pageContentHeight; i += partHeight)
             {
                 // The loop variable is copied so the lambda passed to Wait captures this
-                // iteration's offset.
+                // iteration's offset. scrollTo returns null, so the Wait only pauses for its timeout
+                // and returns without throwing.
                 var coordinate = i;
-                new Wait().Until(() => driver.ExecuteScript(string.Format("window.scrollTo(0, {0})", coordinate)));
+                new Wait().Until(() => driver.ExecuteScript(string.Format("window.scrollTo(0, {0})", coordinate)), throwTimeoutException: false);
 
                 using (var graphics = Graphics.FromImage(screenshot))
                 {
@@ -183,7 +184,7 @@ namespace SeleniumExtension.Support.Extensions
             while (true)
             {
                 var currentHeight = (int) (long) driver.ExecuteScript("return document.body.parentNode.scrollHeight");
-                new Wait().Until(() => driver.ExecuteScript(string.Format("window.scrollTo(0, {0})", currentHeight)));
+                new Wait().Until(() => driver.ExecuteScript(string.Format("window.scrollTo(0, {0})", currentHeight)), throwTimeoutException: false);
 
                 if (currentHeight <= previousHeight)
                 {
