@@ -26,23 +26,27 @@ namespace SeleniumExtension.Support.Extensions
             var screenshots = new List<Screenshot>();
             // Element locations are page coordinates, so the element is cropped from the stitched
             // full-length image rather than from the visible viewport.
-            var fullPageScreenshot = GetFullLenghtScreenshot(driver);
-            foreach (var element in elements)
+            using (var fullPageScreenshot = GetFullLenghtScreenshot(driver))
             {
-                var screenshot = new Bitmap(element.Size.Width, element.Size.Height);
-                using (var graphics = Graphics.FromImage(screenshot))
+                foreach (var element in elements)
                 {
-                    var destRect = new Rectangle(element.Location.X, element.Location.Y, element.Size.Width, element.Size.Height);
-                    // The source rectangle is the element's page area and the drawing starts at
-                    // the bitmap origin, so an element reaching past the page leaves transparent
-                    // pixels.
-                    graphics.DrawImage(fullPageScreenshot, 0, 0, destRect, GraphicsUnit.Pixel);
-                }
+                    using (var screenshot = new Bitmap(element.Size.Width, element.Size.Height))
+                    {
+                        using (var graphics = Graphics.FromImage(screenshot))
+                        {
+                            var destRect = new Rectangle(element.Location.X, element.Location.Y, element.Size.Width, element.Size.Height);
+                            // The source rectangle is the element's page area and the drawing starts at
+                            // the bitmap origin, so an element reaching past the page leaves transparent
+                            // pixels.
+                            graphics.DrawImage(fullPageScreenshot, 0, 0, destRect, GraphicsUnit.Pixel);
+                        }
 
-                using (var screenshotStream = new MemoryStream())
-                {
-                    screenshot.Save(screenshotStream, System.Drawing.Imaging.ImageFormat.Png);
-                    screenshots.Add(new Screenshot(Convert.ToBase64String(screenshotStream.ToArray())));
+                        using (var screenshotStream = new MemoryStream())
+                        {
+                            screenshot.Save(screenshotStream, System.Drawing.Imaging.ImageFormat.Png);
+                            screenshots.Add(new Screenshot(Convert.ToBase64String(screenshotStream.ToArray())));
+                        }
+                    }
                 }
             }
 
@@ -116,15 +120,17 @@ namespace SeleniumExtension.Support.Extensions
         /// <returns>A <see cref="Screenshot" /> object containing the full length image.</returns>
         public static Screenshot GetFullLengthScreenshot(this RemoteWebDriver driver, params IElement[] ignoredElements)
         {
-            var pngFullscreenshot = GetFullLenghtScreenshot(driver);
-            // Ignored elements are covered after stitching, so their page coordinates match the
-            // full-length image directly.
-            FillIgnoredElements(pngFullscreenshot, ignoredElements);
-
-            using (var fullScreenshotStream = new MemoryStream())
+            using (var pngFullscreenshot = GetFullLenghtScreenshot(driver))
             {
-                pngFullscreenshot.Save(fullScreenshotStream, System.Drawing.Imaging.ImageFormat.Png);
-                return new Screenshot(Convert.ToBase64String(fullScreenshotStream.ToArray()));
+                // Ignored elements are covered after stitching, so their page coordinates match the
+                // full-length image directly.
+                FillIgnoredElements(pngFullscreenshot, ignoredElements);
+
+                using (var fullScreenshotStream = new MemoryStream())
+                {
+                    pngFullscreenshot.Save(fullScreenshotStream, System.Drawing.Imaging.ImageFormat.Png);
+                    return new Screenshot(Convert.ToBase64String(fullScreenshotStream.ToArray()));
+                }
             }
         }
 
@@ -158,13 +164,14 @@ namespace SeleniumExtension.Support.Extensions
                 using (var graphics = Graphics.FromImage(screenshot))
                 {
                     using (var partScreenshotStream = new MemoryStream(driver.GetScreenshot().AsByteArray))
+                    using (var partScreenshot = Image.FromStream(partScreenshotStream))
                     {
                         // adds condition to fix shift of image part
                         var height = i + partHeight > pageContentHeight
                             ? pageContentHeight - partHeight
                             : i;
                         graphics.DrawImage(
-                            Image.FromStream(partScreenshotStream),
+                            partScreenshot,
                             new Rectangle(0, height, totalWidth, partHeight));
                     }
                     graphics.Save();
@@ -206,7 +213,7 @@ namespace SeleniumExtension.Support.Extensions
                     // Each ignored area is painted opaque dark grey so content that changes
                     // between runs gives identical pixels in image comparisons.
                     graphics.FillRectangle(
-                        new SolidBrush(Color.DarkGray), 
+                        Brushes.DarkGray, 
                         new Rectangle(
                             ignoredElement.Location.X, 
                             ignoredElement.Location.Y, 

@@ -27,23 +27,26 @@ namespace SeleniumExtension.Support.Extensions
             driver.Manage().Window.Maximize();
 
             var allElementsImages = new List<Screenshot>();
-            Bitmap allBitmap = GetFullPageScreenshot(driver);
-
-            foreach (var element in elements)
+            using (Bitmap allBitmap = GetFullPageScreenshot(driver))
             {
-                // Element locations are page coordinates, matching the stitched image. A zero
-                // width or height makes the Bitmap constructor throw.
-                var regionElementBitmap = new Bitmap(element.Size.Width, element.Size.Height);
-                using (Graphics g = Graphics.FromImage(regionElementBitmap))
+                foreach (var element in elements)
                 {
-                    Rectangle rectangle = new Rectangle(element.Location.X, element.Location.Y, element.Size.Width, element.Size.Height);
-                    g.DrawImage(allBitmap, 0, 0, rectangle, GraphicsUnit.Pixel);
-                }
+                    // Element locations are page coordinates, matching the stitched image. A zero
+                    // width or height makes the Bitmap constructor throw.
+                    using (var regionElementBitmap = new Bitmap(element.Size.Width, element.Size.Height))
+                    {
+                        using (Graphics g = Graphics.FromImage(regionElementBitmap))
+                        {
+                            Rectangle rectangle = new Rectangle(element.Location.X, element.Location.Y, element.Size.Width, element.Size.Height);
+                            g.DrawImage(allBitmap, 0, 0, rectangle, GraphicsUnit.Pixel);
+                        }
 
-                using (var stream = new MemoryStream())
-                {
-                    regionElementBitmap.Save(stream, ImageFormat.Png);
-                    allElementsImages.Add(new Screenshot(Convert.ToBase64String(stream.ToArray())));
+                        using (var stream = new MemoryStream())
+                        {
+                            regionElementBitmap.Save(stream, ImageFormat.Png);
+                            allElementsImages.Add(new Screenshot(Convert.ToBase64String(stream.ToArray())));
+                        }
+                    }
                 }
             }
 
@@ -59,23 +62,24 @@ namespace SeleniumExtension.Support.Extensions
         public static Screenshot GetFullPageScreenshot(this RemoteWebDriver driver, params IElement[] ignoredElements)
         {
 
-            Bitmap wholePageImage = GetFullPageScreenshot(driver);
-
-            using (Graphics g = Graphics.FromImage(wholePageImage))
+            using (Bitmap wholePageImage = GetFullPageScreenshot(driver))
             {
-                foreach (var ignoredElement in ignoredElements)
+                using (Graphics g = Graphics.FromImage(wholePageImage))
                 {
-                    // Ignored areas are painted over before encoding, so their content does not
-                    // appear in the image.
-                    g.FillRectangle(new SolidBrush(Color.DarkGray), new Rectangle(ignoredElement.Location.X, ignoredElement.Location.Y, ignoredElement.Size.Width, ignoredElement.Size.Height));
+                    foreach (var ignoredElement in ignoredElements)
+                    {
+                        // Ignored areas are painted over before encoding, so their content does not
+                        // appear in the image.
+                        g.FillRectangle(Brushes.DarkGray, new Rectangle(ignoredElement.Location.X, ignoredElement.Location.Y, ignoredElement.Size.Width, ignoredElement.Size.Height));
+                    }
+                    g.Save();
                 }
-                g.Save();
-            }
 
-            using (var stream = new MemoryStream())
-            {
-                wholePageImage.Save(stream, ImageFormat.Png);
-                return new Screenshot(Convert.ToBase64String(stream.ToArray()));
+                using (var stream = new MemoryStream())
+                {
+                    wholePageImage.Save(stream, ImageFormat.Png);
+                    return new Screenshot(Convert.ToBase64String(stream.ToArray()));
+                }
             }
         }
 
@@ -107,9 +111,10 @@ namespace SeleniumExtension.Support.Extensions
                 using (Graphics g = Graphics.FromImage(wholePageImage))
                 {
                     using (var stream = new MemoryStream(driver.GetScreenshot().AsByteArray))
+                    using (var image = Image.FromStream(stream))
                     {
                         int y = allowedSize + windowHeight > totalHeight ? totalHeight - windowHeight : allowedSize;
-                        g.DrawImage(Image.FromStream(stream), new Rectangle(0, y, totalWidth, windowHeight));
+                        g.DrawImage(image, new Rectangle(0, y, totalWidth, windowHeight));
                     }
 
                     g.Save();
