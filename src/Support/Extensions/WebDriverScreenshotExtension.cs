@@ -26,7 +26,7 @@ namespace SeleniumExtension.Support.Extensions
             var screenshots = new List<Screenshot>();
             // Element locations are page coordinates, so the element is cropped from the stitched
             // full-length image rather than from the visible viewport.
-            using (var fullPageScreenshot = GetFullLenghtScreenshot(driver))
+            using (var fullPageScreenshot = GetFullLengthScreenshot(driver))
             {
                 foreach (var element in elements)
                 {
@@ -120,7 +120,7 @@ namespace SeleniumExtension.Support.Extensions
         /// <returns>A <see cref="Screenshot" /> object containing the full length image.</returns>
         public static Screenshot GetFullLengthScreenshot(this RemoteWebDriver driver, params IElement[] ignoredElements)
         {
-            using (var pngFullscreenshot = GetFullLenghtScreenshot(driver))
+            using (var pngFullscreenshot = GetFullLengthScreenshot(driver))
             {
                 // Ignored elements are covered after stitching, so their page coordinates match the
                 // full-length image directly.
@@ -134,7 +134,7 @@ namespace SeleniumExtension.Support.Extensions
             }
         }
 
-        private static Bitmap GetFullLenghtScreenshot(RemoteWebDriver driver)
+        private static Bitmap GetFullLengthScreenshot(RemoteWebDriver driver)
         {
             var pageContentHeight = GetPageContentHeight(driver);
             // ExecuteScript returns JavaScript numbers as long, so the boxed value is unboxed to

@@ -148,14 +148,14 @@ namespace SeleniumExtension.Support.PageObjects.PageFactory
             return newByList.AsReadOnly();
         }
 
-        private object CreateProxyObjectWrapper(Type memberType, IElementLocator elementLocator, ReadOnlyCollection<By> bys, ReadOnlyCollection<By> itemsBys, bool cacheLoockup)
+        private object CreateProxyObjectWrapper(Type memberType, IElementLocator elementLocator, ReadOnlyCollection<By> bys, ReadOnlyCollection<By> itemsBys, bool cacheLookup)
         {
             CheckMemberType(memberType);
 
             Type baseGenericType = GetBaseGenericType(memberType);
             
             // The container element proxy is built for every member type.
-            var webElement = (IWebElement)new ElementProxy(typeof(IWebElement), elementLocator, bys, cacheLoockup).GetTransparentProxy();
+            var webElement = (IWebElement)new ElementProxy(typeof(IWebElement), elementLocator, bys, cacheLookup).GetTransparentProxy();
             // A non-generic type with no generic ancestor is built from (element, search context).
             // List types are built from (element, items, search context).
             if (!memberType.IsGenericType && baseGenericType == null)
@@ -182,7 +182,7 @@ namespace SeleniumExtension.Support.PageObjects.PageFactory
 
             // Items are located through the same locator as the container, so they are searched
             // from the same context, not inside the container element.
-            var webElementsProxyList = (IReadOnlyCollection<IWebElement>) new ElementsListProxy(typeof(IReadOnlyCollection<IWebElement>), elementLocator, itemsBys, cacheLoockup).GetTransparentProxy();
+            var webElementsProxyList = (IReadOnlyCollection<IWebElement>) new ElementsListProxy(typeof(IReadOnlyCollection<IWebElement>), elementLocator, itemsBys, cacheLookup).GetTransparentProxy();
 
             return Activator.CreateInstance(memberType, webElement, webElementsProxyList, _searchContext);
         }
