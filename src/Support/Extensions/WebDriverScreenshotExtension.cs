@@ -167,12 +167,12 @@ namespace SeleniumExtension.Support.Extensions
                     using (var partScreenshot = Image.FromStream(partScreenshotStream))
                     {
                         // adds condition to fix shift of image part
-                        var height = i + partHeight > pageContentHeight
+                        var y = i + partHeight > pageContentHeight
                             ? pageContentHeight - partHeight
                             : i;
                         graphics.DrawImage(
                             partScreenshot,
-                            new Rectangle(0, height, totalWidth, partHeight));
+                            new Rectangle(0, y, totalWidth, partHeight));
                     }
                     graphics.Save();
                 }

@@ -105,15 +105,15 @@ namespace SeleniumExtension.Support.Extensions
 
             // Example: height 2500 with a 1000 px window captures at scroll 0, 1000 and 2000. The
             // last capture is drawn at y 1500, because the browser cannot scroll past the bottom.
-            for (var allowedSize = 0; allowedSize < totalHeight; allowedSize += windowHeight)
+            for (var scrollOffset = 0; scrollOffset < totalHeight; scrollOffset += windowHeight)
             {
-                driver.ExecuteScript($"window.scrollTo(0, {allowedSize})");
+                driver.ExecuteScript($"window.scrollTo(0, {scrollOffset})");
                 using (Graphics g = Graphics.FromImage(wholePageImage))
                 {
                     using (var stream = new MemoryStream(driver.GetScreenshot().AsByteArray))
                     using (var image = Image.FromStream(stream))
                     {
-                        int y = allowedSize + windowHeight > totalHeight ? totalHeight - windowHeight : allowedSize;
+                        int y = scrollOffset + windowHeight > totalHeight ? totalHeight - windowHeight : scrollOffset;
                         g.DrawImage(image, new Rectangle(0, y, totalWidth, windowHeight));
                     }
 

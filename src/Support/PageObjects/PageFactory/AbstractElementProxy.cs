@@ -26,25 +26,25 @@ namespace SeleniumExtension.Support.PageObjects.PageFactory
 
         public override IMessage Invoke(IMessage msg)
         {
-            var constructorCall = (IMethodCallMessage)msg;
+            var methodCall = (IMethodCallMessage)msg;
 
-            var methodInfo = (MethodInfo)constructorCall.MethodBase;
+            var methodInfo = (MethodInfo)methodCall.MethodBase;
             // GetType is answered with a null return and not forwarded, so it never triggers an
             // element lookup.
             if (methodInfo.Name.Equals(@"GetType"))
             {
-                return new ReturnMessage(null, null, 0, constructorCall.LogicalCallContext, constructorCall);
+                return new ReturnMessage(null, null, 0, methodCall.LogicalCallContext, methodCall);
             }
             try
             {
-                return new ReturnMessage(methodInfo.Invoke(GetRepresentedValue(), constructorCall.Args), null, 0,
-                    constructorCall.LogicalCallContext, constructorCall);
+                return new ReturnMessage(methodInfo.Invoke(GetRepresentedValue(), methodCall.Args), null, 0,
+                    methodCall.LogicalCallContext, methodCall);
             }
             catch (TargetInvocationException tie)
             {
                 // Unwraps the reflection wrapper so callers see the driver's own exception, for
                 // example NoSuchElementException.
-                return new ReturnMessage(tie.InnerException, constructorCall);
+                return new ReturnMessage(tie.InnerException, methodCall);
             }
         }
 
