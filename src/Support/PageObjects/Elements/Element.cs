@@ -65,12 +65,12 @@ namespace SeleniumExtension.Support.PageObjects.Elements
 
         public IWebElement FindElement(By by)
         {
-            return (ProxyWebElement).FindElement(by);
+            return ProxyWebElement.FindElement(by);
         }
 
         public ReadOnlyCollection<IWebElement> FindElements(By by)
         {
-            return (ProxyWebElement).FindElements(by);
+            return ProxyWebElement.FindElements(by);
         }
 
         #endregion

@@ -120,7 +120,7 @@ namespace SeleniumExtension.Support.PageObjects.PageFactory
             // Attributes are sorted by their own ordering, which sets the order of the chained or
             // combined locators.
             Array.Sort(attributes);
-            foreach (AbstractByAttribute attribute in attributes.Cast<AbstractByAttribute>())
+            foreach (AbstractByAttribute attribute in attributes)
             {
                 // A missing Using falls back to the member name. For example, a field loginButton
                 // with How.Id looks for id "loginButton".
